@@ -232,6 +232,70 @@ namespace Project2 {
            
           }
 
+        /// <summary>
+        /// Opens the link with the chosen port, framing and address, or closes an open link.
+        /// A port that cannot be opened leaves the link closed and the reason in the status line.
+        /// </summary>
+        private void buttonConnect_Click(object sender, EventArgs e)
+        {
+            const bool Conn = true;
+
+            while (EpraModbus.bLockModbus == Conn) { }
+            EpraModbus.bLockModbus = true;
+
+            if (EpraModbus.Connected == Conn)
+            {
+                EpraModbus.Disconnect();
+                EpraModbus.StatusString = "Отключено";
+                EpraModbus.StatusColor = System.Drawing.Color.Black;
+            }
+            else
+            {
+                EpraModbus.SerialPort = serialPort1.PortName;
+                EpraModbus.Baudrate = serialPort1.BaudRate;
+                EpraModbus.Parity = serialPort1.Parity;
+                EpraModbus.StopBits = serialPort1.StopBits;
+                EpraModbus.UnitIdentifier = (byte)numericUpDownMbAdr.Value;
+                SetTimerSettingsBySpeedConnection((uint)serialPort1.BaudRate);
+                try
+                {
+                    EpraModbus.Connect();
+                }
+                catch (Exception ex)
+                {
+                    EpraModbus.StatusString = "Порт " + serialPort1.PortName + " не открыт: " + ex.Message;
+                    EpraModbus.StatusColor = System.Drawing.Color.Red;
+                }
+            }
+
+            EpraModbus.bLockModbus = false;
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Polling thread: while the link is open and nobody holds the lock, reads the device's
+        /// registers once, then pauses. A closed link has no device status.
+        /// </summary>
+        private void ModbusDataExchange()
+        {
+            const bool Conn = true;
+
+            while (!IsDisposed)
+            {
+                if (EpraModbus.Connected == Conn && EpraModbus.bLockModbus != Conn)
+                {
+                    EpraModbus.bLockModbus = true;
+                    EpraModbus.ReadDeviceData();
+                    EpraModbus.bLockModbus = false;
+                }
+                else if (EpraModbus.Connected != Conn)
+                {
+                    EpraModbus.bConnectStatus = false;
+                }
+                Module1.Sleep(100);
+            }
+        }
+
         private void button1_Click_2(object sender, EventArgs e)
         {
 
