@@ -421,7 +421,7 @@ public partial class MyForm : Form
 		// Настройки ЭПРА
 		AddControl(this, this.groupBoxSetupSetting = new GroupBox(), "Настройки ЭПРА", 780, 8, 460, 690);
 		AddControl(this.groupBoxSetupSetting, this.labelServiceModeIndicator = new Label(), "", 10, 24, 150, 20);
-		AddControl(this.groupBoxSetupSetting, this.buttonInputService = new Button(), "Сервисный режим", 170, 18, 150, 28);
+		AddControl(this.groupBoxSetupSetting, this.buttonInputService = new Button(), "Войти в сервис", 170, 18, 150, 28);
 		AddControl(this.groupBoxSetupSetting, this.buttonSaveSetting = new Button(), "Сохранить", 330, 18, 120, 28);
 
 		AddControl(this.groupBoxSetupSetting, this.groupBoxStartAfterPowerOn = new GroupBox(), "После включения питания", 10, 54, 440, 136);
@@ -1078,6 +1078,15 @@ public partial class MyForm : Form
 			labelServiceModeIndicator.Text	= "Рабочий режим";
 			}
 
+		if(bServiceMode == true)
+			{
+			buttonInputService.Text			= "Выйти из сервиса";
+			}
+		else
+			{
+			buttonInputService.Text			= "Войти в сервис";
+			}
+
 		GC.KeepAlive(this);
 		}
 
@@ -1131,13 +1140,21 @@ public partial class MyForm : Form
 	// 32-bit hour counter: high word, then low word.
 	private	string HoursText(int iAdrHigh, int iAdrLow)
 		{
-		return RegisterText(iAdrLow, "") == "---" ? "---" : Convert.ToString((uint)EpraModbus.GetRegister(iAdrHigh) << 16 | (uint)EpraModbus.GetRegister(iAdrLow)) + " ч";
+		if(EpraModbus.bConnectStatus == false)
+			{
+			return "---";
+			}
+		return Convert.ToString((uint)EpraModbus.GetRegister(iAdrHigh) << 16 | (uint)EpraModbus.GetRegister(iAdrLow)) + " ч";
 		}
 
 	// Maximum point: the value and the hour of operation it was reached at.
 	private	string PointText(int iAdrValue, int iAdrHour)
 		{
-		return RegisterText(iAdrValue, "") == "---" ? "---" : RegisterText(iAdrValue, " на ") + RegisterText(iAdrHour, " ч");
+		if(EpraModbus.bConnectStatus == false)
+			{
+			return "---";
+			}
+		return RegisterText(iAdrValue, " на ") + RegisterText(iAdrHour, " ч");
 		}
 
 	private	int PercentValue(int iAdr)

@@ -14,7 +14,7 @@ public class ModbusClient
 	public string		SerialPort;
 	public byte			UnitIdentifier		= 1;
 	public int			Baudrate			= 9600;
-	public Parity		Parity				= Parity.Even;
+	public Parity		Parity				= Parity.None;
 	public StopBits		StopBits			= StopBits.One;
 	public int			ConnectionTimeout	= 1000;
 	public int			NumberOfRetries		= 3;

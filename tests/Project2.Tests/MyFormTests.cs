@@ -250,6 +250,7 @@ public class MyFormTests : IDisposable
 		Assert.Equal("70000 ч", Get<Label>("labelLampResource").Text);
 		Assert.Equal("245 на 1020 ч", Get<Label>("labelMaxVoltagePoint").Text);
 		Assert.Equal("Сервисный режим", Get<Label>("labelServiceModeIndicator").Text);
+		Assert.True(Get<Button>("buttonSaveSetting").Enabled);
 		Assert.Equal(250, Get<NumericUpDown>("numericUpDownNominalLampPower").Value);
 		Assert.Equal("9600", Get<ComboBox>("comboBoxDeviceMBBaudRate").Text);
 		Assert.Equal("Выкл", Get<Label>("labelSwitchEnableProtectionLeakageInLampCable").Text);
@@ -261,6 +262,30 @@ public class MyFormTests : IDisposable
 		Assert.False(Get<CheckBox>("checkBoxErrorF1").Checked);
 		Assert.Equal("---", Get<Label>("labelLampResource").Text);
 		Assert.False(Get<GroupBox>("groupBoxMonitoring").Enabled);
+		}
+
+	[Fact]
+	public void ServiceModeIsOnAt30345Or29298AndPercentsAreClamped()
+		{
+		int[]	iModes		= { 30345, 29298, 0, 30346 };
+		bool[]	bService	= { true, true, false, false };
+
+		// Stopped polling keeps the values set here.
+		Handle("MyForm_FormClosing", new FormClosingEventArgs(CloseReason.UserClosing, false));
+		form.ModbusThread.Join();
+		form.EpraModbus.bConnectStatus	= true;
+
+		for(int i = 0; i < iModes.Length; i++)
+			{
+			form.EpraModbus.WorkHoldingInputRegister[13]	= iModes[i];
+			Call("DisplayServiceButtons");
+			Assert.Equal(bService[i] ? "Сервисный режим" : "Рабочий режим", Get<Label>("labelServiceModeIndicator").Text);
+			}
+
+		form.EpraModbus.WorkAnalogInputRegister[10]	= 150;
+		Call("DisplayMonitoringData");
+		Assert.Equal(100, Get<ProgressBar>("progressBarGetSetupForStabPrc").Value);
+		Assert.Equal("150 %", Get<Label>("labelGetSetupForStabPrc").Text);
 		}
 
 	[Fact]
