@@ -28,7 +28,6 @@ public class ModbusClient
 		{
 		System.IO.Ports.SerialPort serialPort	= new System.IO.Ports.SerialPort(SerialPort, Baudrate, Parity, 8, StopBits);
 
-		serialPort.ReadTimeout	= ConnectionTimeout;
 		serialPort.WriteTimeout	= ConnectionTimeout;
 		serialPort.Open();
 		port					= serialPort;
