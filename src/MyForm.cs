@@ -47,12 +47,12 @@ namespace Project2 {
         }
 
         /// <summary>
-        /// Applies the chosen speed only when a port is chosen. Otherwise it clears the speed
-        /// selection so no speed is shown without a port.
+        /// Applies the chosen speed only when a port and a speed are chosen. Otherwise it clears
+        /// the speed selection so no speed is shown without a port.
         /// </summary>
         private void cmbCOMSpeed_DropDownClosed(object sender, EventArgs e)
         {
-            if (serialPort1.PortName != "NULL")
+            if (serialPort1.PortName != "NULL" && cmbCommSpeed.SelectedItem != null)
             {
                 // Convert.ToInt32 throws FormatException if the item text is not a plain number.
                 serialPort1.BaudRate = Convert.ToInt32(cmbCommSpeed.GetItemText(cmbCommSpeed.SelectedItem));
@@ -170,6 +170,8 @@ namespace Project2 {
               // Remembers whether the link was open, so that only a link that was open is reopened
               // afterwards.
               bool ConnectedState = false;
+              try
+              {
               if (EpraModbus.Connected == Conn)
               {
                 ConnectedState = true;
@@ -224,6 +226,14 @@ namespace Project2 {
                                         EpraModbus.Disconnect();
                                         EpraModbus.Connect();
                                     }
+              }
+              catch (Exception ex)
+              {
+                  // A port that cannot be reopened leaves the link closed and the reason in the
+                  // status line.
+                  EpraModbus.StatusString = "Порт " + EpraModbus.SerialPort + " не открыт: " + ex.Message;
+                  EpraModbus.StatusColor = System.Drawing.Color.Red;
+              }
                                     // Releases the lock taken above so the polling side can
                                     // resume.
                                     EpraModbus.bLockModbus = false;

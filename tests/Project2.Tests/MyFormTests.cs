@@ -128,6 +128,8 @@ public class MyFormTests : IDisposable
 		Assert.Equal(-1, Get<ComboBox>("cmbCommSpeed").SelectedIndex);
 
 		ChoosePort(DevicePort);
+		Choose("cmbCommSpeed", -1);
+		Assert.Equal(9600, serialPort1.BaudRate);
 		Choose("cmbCommSpeed", 5);
 		Choose("cmbCommStopBits", 1);
 		Choose("cmbCommParity", 2);
@@ -219,6 +221,13 @@ public class MyFormTests : IDisposable
 		Assert.Equal(StopBits.One, form.EpraModbus.StopBits);
 		Assert.Equal(Parity.None, form.EpraModbus.Parity);
 		WaitFor(() => form.EpraModbus.bConnectStatus);
+
+		// The adapter is gone: the reopen fails, says so and releases the lock.
+		form.EpraModbus.SerialPort	= "/dev/ttyUSB99";
+		Handle("buttonSetMBAdr100_Click");
+		Assert.False(form.EpraModbus.Connected);
+		Assert.False(form.EpraModbus.bLockModbus);
+		Assert.Contains("/dev/ttyUSB99", form.EpraModbus.StatusString);
 		}
 
 	[Fact]
