@@ -17,6 +17,7 @@ public partial class MyForm : Form
 	public EpraModbusClass	EpraModbus;
 	public Thread			ModbusThread;
 	public SoundPlayer		simpleSound;
+	private Font			HighlightFont	= new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point);
 
 	private Label labelGetSetupForStabPrc;
 	private Label label14;
@@ -792,6 +793,11 @@ public partial class MyForm : Form
 				iRow++;
 				}
 
+			if(iHighlitingStart != -1 && iHighlitingEnd == -1)
+				{
+				iHighlitingEnd = iTextPos;
+				}
+
 			sArrayMessages[iRow] += "   ";
 
 			// Mono's Lines setter fails on null lines: unused rows go in empty
@@ -803,7 +809,7 @@ public partial class MyForm : Form
 				richTextBoxMBAnRegData.Select(iHighlitingStart, iHighlitingEnd - iHighlitingStart);
 				System.Drawing.Color colNavy = System.Drawing.Color.Navy;
 				richTextBoxMBAnRegData.SelectionColor = colNavy;
-				richTextBoxMBAnRegData.SelectionFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point);
+				richTextBoxMBAnRegData.SelectionFont = HighlightFont;
 				}
 			else
 				{
@@ -909,6 +915,11 @@ public partial class MyForm : Form
 				iRow				++;
 				}
 
+			if(iHighlitingStart != -1 && iHighlitingEnd == -1)
+				{
+				iHighlitingEnd = iTextPos;
+				}
+
 			sArrayMessages[iRow] += "  ";
 
 			richTextBoxMBHoldRegData.Lines	= Array.ConvertAll(sArrayMessages, sLine => sLine ?? "");
@@ -919,7 +930,7 @@ public partial class MyForm : Form
 				richTextBoxMBHoldRegData.Select(iHighlitingStart, iHighlitingEnd - iHighlitingStart);
 				System.Drawing.Color colNavy = System.Drawing.Color.Navy;
 				richTextBoxMBHoldRegData.SelectionColor = colNavy;
-				richTextBoxMBHoldRegData.SelectionFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point);
+				richTextBoxMBHoldRegData.SelectionFont = HighlightFont;
 				}
 			else
 				{

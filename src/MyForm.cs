@@ -18,9 +18,10 @@ namespace Project2 {
         /// </summary>
         private void MyForm_FormClosing(object sender, FormClosingEventArgs e) {
             const bool Conn = true;
-            // The polling thread is aborted before the link is closed, so it cannot start a new
-            // request on a connection that is being torn down.
+            // The polling thread is aborted and waited for before the link is closed, so no
+            // request is running on a connection that is being torn down.
             ModbusThread.Abort();
+            ModbusThread.Join();
             // Disconnect is called only when the client reports an open link.
             if (EpraModbus.Connected == Conn) {
                 EpraModbus.Disconnect();
