@@ -17,13 +17,12 @@ namespace Project2 {
         /// Shutdown order: stop the polling thread first, then close the Modbus link.
         /// </summary>
         private void MyForm_FormClosing(object sender, FormClosingEventArgs e) {
-            const bool Conn = true;
             // The polling thread is aborted and waited for before the link is closed, so no
             // request is running on a connection that is being torn down.
             ModbusThread.Abort();
             ModbusThread.Join();
             // Disconnect is called only when the client reports an open link.
-            if (EpraModbus.Connected == Conn) {
+            if (EpraModbus.Connected) {
                 EpraModbus.Disconnect();
             }
             // GC.KeepAlive keeps the form reachable until this point in the handler; the same call
@@ -85,10 +84,9 @@ namespace Project2 {
         /// device.
         /// </summary>
         private void numericUpDownMbAdr_ValueChanged(object sender, EventArgs e) {
-            var Val = numericUpDownMbAdr.Value;
             // A decimal cast to byte throws for values above 255, so the box's range must stay
             // within 0..255. For example, 100 gives unit 100.
-            EpraModbus.UnitIdentifier = (byte)Val;
+            EpraModbus.UnitIdentifier = (byte)numericUpDownMbAdr.Value;
             GC.KeepAlive(this);
         }
         
@@ -144,7 +142,6 @@ namespace Project2 {
           // The address written into the address box below. Setting the box also raises
           // numericUpDownMbAdr_ValueChanged, which copies it to the client.
           const int NewMBAdress = 100;
-          const bool Conn = true;
 
            // (byte) on a decimal throws OverflowException for values outside 0..255, so only
            // addresses in that range reach the client here and in numericUpDownMbAdr_ValueChanged.
@@ -162,7 +159,7 @@ namespace Project2 {
 
               // Waits on the UI thread until the lock flag is clear, then takes it. The polling
               // side is expected to clear it. While it stays set, the form stops responding.
-              while (EpraModbus.bLockModbus == Conn) { }
+              while (EpraModbus.bLockModbus) { }
                 // Held from here until the client is fully reconfigured. Every path through this
                 // method must reach the reset at the end, or other users of the flag will wait for
                 // ever.
@@ -173,7 +170,7 @@ namespace Project2 {
               bool ConnectedState = false;
               try
               {
-              if (EpraModbus.Connected == Conn)
+              if (EpraModbus.Connected)
               {
                 ConnectedState = true;
                 EpraModbus.Disconnect();
@@ -187,30 +184,26 @@ namespace Project2 {
 
               // Only indices 0 and 1 are mapped. Any other index, including -1 for no selection,
               // leaves the stop bits unchanged.
-              int StopBits = cmbCommStopBits.SelectedIndex;
-              switch (StopBits)
+              switch (cmbCommStopBits.SelectedIndex)
               {
-                case 0: serialPort1.StopBits = System.IO.Ports.StopBits.One; break;
-                case 1: serialPort1.StopBits = System.IO.Ports.StopBits.Two; break;
+                case 0: serialPort1.StopBits = StopBits.One; break;
+                case 1: serialPort1.StopBits = StopBits.Two; break;
               }
 
               // Only indices 0..2 are mapped to None, Even and Odd. Any other index leaves the
               // parity unchanged.
-              int Parity = cmbCommParity.SelectedIndex;
-
-              switch (Parity)
+              switch (cmbCommParity.SelectedIndex)
               {
-                case 0: serialPort1.Parity = System.IO.Ports.Parity.None; break;
-                case 1: serialPort1.Parity = System.IO.Ports.Parity.Even; break;
-                case 2: serialPort1.Parity = System.IO.Ports.Parity.Odd; break;
+                case 0: serialPort1.Parity = Parity.None; break;
+                case 1: serialPort1.Parity = Parity.Even; break;
+                case 2: serialPort1.Parity = Parity.Odd; break;
               }
             
 
                                     // The address is read back from the box rather than from the
                                     // constant, so the client gets the value the box actually
                                     // holds.
-                                    var Val = numericUpDownMbAdr.Value;
-                                    EpraModbus.UnitIdentifier = (byte)Val;
+                                    EpraModbus.UnitIdentifier = (byte)numericUpDownMbAdr.Value;
                                     
                                     // The serial settings are copied from serialPort1 to the
                                     // client. serialPort1 holds the values chosen in the combo
@@ -221,7 +214,7 @@ namespace Project2 {
                                     
                                     // Connect, Disconnect, Connect: the link is opened twice in a
                                     // row, and only when it was open before this method ran.
-                                    if (ConnectedState == Conn)
+                                    if (ConnectedState)
                                     {
                                         EpraModbus.Connect();
                                         EpraModbus.Disconnect();
@@ -249,12 +242,10 @@ namespace Project2 {
         /// </summary>
         private void buttonConnect_Click(object sender, EventArgs e)
         {
-            const bool Conn = true;
-
-            while (EpraModbus.bLockModbus == Conn) { }
+            while (EpraModbus.bLockModbus) { }
             EpraModbus.bLockModbus = true;
 
-            if (EpraModbus.Connected == Conn)
+            if (EpraModbus.Connected)
             {
                 EpraModbus.Disconnect();
                 EpraModbus.StatusString = "Отключено";
@@ -289,17 +280,15 @@ namespace Project2 {
         /// </summary>
         private void ModbusDataExchange()
         {
-            const bool Conn = true;
-
             while (!IsDisposed)
             {
-                if (EpraModbus.Connected == Conn && EpraModbus.bLockModbus != Conn)
+                if (EpraModbus.Connected && !EpraModbus.bLockModbus)
                 {
                     EpraModbus.bLockModbus = true;
                     EpraModbus.ReadDeviceData();
                     EpraModbus.bLockModbus = false;
                 }
-                else if (EpraModbus.Connected != Conn)
+                else if (!EpraModbus.Connected)
                 {
                     EpraModbus.bConnectStatus = false;
                 }
@@ -335,11 +324,10 @@ namespace Project2 {
             // refreshed.
             if (serialPort1.PortName != "NULL")
             {
-                int StopBits = cmbCommStopBits.SelectedIndex;
-                switch (StopBits)
+                switch (cmbCommStopBits.SelectedIndex)
                 {
-                    case 0: serialPort1.StopBits = System.IO.Ports.StopBits.One; break;
-                    case 1: serialPort1.StopBits = System.IO.Ports.StopBits.Two; break;
+                    case 0: serialPort1.StopBits = StopBits.One; break;
+                    case 1: serialPort1.StopBits = StopBits.Two; break;
                 }
             }
 
@@ -352,13 +340,11 @@ namespace Project2 {
             // refreshed.
             if (serialPort1.PortName != "NULL")
             {
-                int Parity = cmbCommParity.SelectedIndex;
-                
-                switch (Parity)
+                switch (cmbCommParity.SelectedIndex)
                 {
-                    case 0: serialPort1.Parity = System.IO.Ports.Parity.None; break;
-                    case 1: serialPort1.Parity = System.IO.Ports.Parity.Even; break;
-                    case 2: serialPort1.Parity = System.IO.Ports.Parity.Odd; break;
+                    case 0: serialPort1.Parity = Parity.None; break;
+                    case 1: serialPort1.Parity = Parity.Even; break;
+                    case 2: serialPort1.Parity = Parity.Odd; break;
                 }
             }
             DisplayCOMPortSetting();
@@ -784,27 +770,19 @@ namespace Project2 {
         }
 
         /// <summary>
-        /// The computed setting is kept only in a local variable. This handler's only effect
-        /// outside itself is the highlight.
+        /// Selecting a baud-rate item only highlights the value linked to it.
         /// </summary>
         private void comboBoxDeviceMBBaudRate_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ushort DevMBBaudRateSetting = 0;
-                // With no selection, SelectedIndex is -1, and the unchecked cast to ushort turns
-                // it into 65535.
-                DevMBBaudRateSetting = (ushort)Convert.ToInt16(comboBoxDeviceMBBaudRate.SelectedIndex);
             EpraModbus.Highlight(Module1.vb);
             GC.KeepAlive(this);
         }
 
         /// <summary>
-        /// As with the baud rate: index -1 becomes 65535, and only the highlight has an effect
-        /// outside the handler.
+        /// Selecting a stop-bits item only highlights the value linked to it.
         /// </summary>
         private void comboBoxDeviceMBStopBits_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ushort DevMBStopBistSetting = 0;
-            DevMBStopBistSetting = (ushort)Convert.ToInt16(comboBoxDeviceMBStopBits.SelectedIndex);
             EpraModbus.Highlight(Module1.uz);
             GC.KeepAlive(this);
         }
