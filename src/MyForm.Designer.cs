@@ -807,8 +807,7 @@ public partial class MyForm : Form
 			if(iHighlitingStart != -1 && iHighlitingEnd != -1)
 				{
 				richTextBoxMBAnRegData.Select(iHighlitingStart, iHighlitingEnd - iHighlitingStart);
-				System.Drawing.Color colNavy = System.Drawing.Color.Navy;
-				richTextBoxMBAnRegData.SelectionColor = colNavy;
+				richTextBoxMBAnRegData.SelectionColor = Color.Navy;
 				richTextBoxMBAnRegData.SelectionFont = HighlightFont;
 				}
 			else
@@ -863,7 +862,6 @@ public partial class MyForm : Form
 				// Выбираем диапазон подсвечиваемых MB регистров
 				bool bIsHiglighted = false;
 				int iRegAdr = iC2 + 40001;
-				bIsHiglighted = false;
 				if(EpraModbus.bHighlighting == true)
 					{
 					if(iRegAdr >= EpraModbus.iHighlighStartAdr &&
@@ -900,7 +898,7 @@ public partial class MyForm : Form
 
 					// В МЯГКОМ текущий рабочий режим 30345, а в ПЛК также 29298
 					// Но выводим 30345 для МЯГКОГО
-					if(iRegAdr == 40014 && usValMMIWork == 29298)
+					if(iRegAdr == Module1.wg && usValMMIWork == 29298)
 						{
 						usValMMIWork = 30345;
 						}
@@ -928,8 +926,7 @@ public partial class MyForm : Form
 			if(iHighlitingStart != -1 && iHighlitingEnd != -1)
 				{
 				richTextBoxMBHoldRegData.Select(iHighlitingStart, iHighlitingEnd - iHighlitingStart);
-				System.Drawing.Color colNavy = System.Drawing.Color.Navy;
-				richTextBoxMBHoldRegData.SelectionColor = colNavy;
+				richTextBoxMBHoldRegData.SelectionColor = Color.Navy;
 				richTextBoxMBHoldRegData.SelectionFont = HighlightFont;
 				}
 			else
@@ -1210,63 +1207,51 @@ public partial class MyForm : Form
 	private void SetTimerSettingsBySpeedConnection(uint baudrate)
 		{
 		int iSettingTimeout = 500;
-		int iSettingTOHoldRegLimitTime = 500;
 
 		switch(baudrate)
 			{
 			case 1200 :
 				iSettingTimeout		= 2500;
-				iSettingTOHoldRegLimitTime = 2500;
 				break;
 
 			case 2400 :
 				iSettingTimeout		= 1250;
-				iSettingTOHoldRegLimitTime = 1250;
 				break;
 
 			case 4800 :
 				iSettingTimeout		= 750;
-				iSettingTOHoldRegLimitTime = 750;
 				break;
             
 			case 9600 :
 				iSettingTimeout		= 500;
-				iSettingTOHoldRegLimitTime = 500;
 				break;
 
 			case 14400 :
 				iSettingTimeout		= 500;
-				iSettingTOHoldRegLimitTime = 500;
 				break;
 
 			case 19200 :
 				iSettingTimeout		= 500;
-				iSettingTOHoldRegLimitTime = 500;
 				break;
 
 			case 28800 :
 				iSettingTimeout		= 500;
-				iSettingTOHoldRegLimitTime = 500;
 				break;
 
 			case 38400 :
 				iSettingTimeout		= 250;
-				iSettingTOHoldRegLimitTime = 250;
 				break;
 
 			case 57600 :
 				iSettingTimeout		= 250;
-				iSettingTOHoldRegLimitTime = 250;
 				break;
 
 			case 76800 :
 				iSettingTimeout		= 250;
-				iSettingTOHoldRegLimitTime = 250;
 				break;
 
 			case 115200 :
 				iSettingTimeout		= 250;
-				iSettingTOHoldRegLimitTime = 250;
 				break;
 			}
 
@@ -1274,7 +1259,6 @@ public partial class MyForm : Form
 		EpraModbus.ConnectionTimeout	= iSettingTimeout;
 
 		GC.KeepAlive(this);
-		return;
 		}
 	#endregion
 	#region - Dispose Function Region
