@@ -490,7 +490,7 @@ public partial class MyForm : Form
 		this.timerForDisplay.Tick					+= new EventHandler(this.timerForDisplay_Tick);
 		this.cmbCommPort.DropDown					+= new EventHandler(this.cmbCommPort_DropDown);
 		this.cmbCommPort.DropDownClosed				+= new EventHandler(this.cmbCommPort_DropDownClosed);
-		this.cmbCommSpeed.DropDownClosed			+= new EventHandler(this.cmbCOMSpeed_DropDownClosed);
+		this.cmbCommSpeed.DropDownClosed			+= new EventHandler(this.cmbCommSpeed_DropDownClosed);
 		this.cmbCommStopBits.DropDownClosed			+= new EventHandler(this.cmbCommStopBits_DropDownClosed);
 		this.cmbCommParity.DropDownClosed			+= new EventHandler(this.cmbCommParity_DropDownClosed);
 		this.numericUpDownMbAdr.ValueChanged		+= new EventHandler(this.numericUpDownMbAdr_ValueChanged);
@@ -561,7 +561,7 @@ public partial class MyForm : Form
 		AddHighlight(this.comboBoxDeviceMBBaudRate, this.comboBoxDeviceMBBaudRate_MouseHover, this.comboBoxDeviceMBBaudRate_MouseLeave);
 		AddHighlight(this.comboBoxDeviceMBStopBits, this.comboBoxDeviceMBStopBits_MouseHover, this.comboBoxDeviceMBStopBits_MouseLeave);
 		AddHighlight(this.comboBoxDeviceMBParity, this.comboBoxDeviceMBParity_MouseHover, this.comboBoxDeviceMBParity_MouseLeave);
-		AddHighlight(this.numericUpDownDeviceMBAutoOffTimeIfDisconnected, this.numericUpDownDeviceMBTimeout_MouseHover, this.numericUpDownDeviceMBTimeout_MouseLeave);
+		AddHighlight(this.numericUpDownDeviceMBAutoOffTimeIfDisconnected, this.numericUpDownDeviceMBAutoOffTimeIfDisconnected_MouseHover, this.numericUpDownDeviceMBAutoOffTimeIfDisconnected_MouseLeave);
 		AddHighlight(this.labelSwitchDeviceMBAutoOffEnableIfDisconnected, this.labelSwitchDeviceMBAutoOffEnableIfDisconnected_MouseHover, this.labelSwitchDeviceMBAutoOffEnableIfDisconnected_MouseLeave);
 		AddHighlight(this.buttonDeviceMBSetDefaultAdr, this.buttonDeviceMBSetDefaultAdr_MouseHover, this.buttonDeviceMBSetDefaultAdr_MouseLeave);
 

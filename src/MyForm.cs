@@ -50,7 +50,7 @@ namespace Project2 {
         /// Applies the chosen speed only when a port and a speed are chosen. Otherwise it clears
         /// the speed selection so no speed is shown without a port.
         /// </summary>
-        private void cmbCOMSpeed_DropDownClosed(object sender, EventArgs e)
+        private void cmbCommSpeed_DropDownClosed(object sender, EventArgs e)
         {
             if (serialPort1.PortName != "NULL" && cmbCommSpeed.SelectedItem != null)
             {
@@ -1085,13 +1085,13 @@ namespace Project2 {
             GC.KeepAlive(this);
         }
 
-        private void numericUpDownDeviceMBTimeout_MouseHover(object sender, EventArgs e)
+        private void numericUpDownDeviceMBAutoOffTimeIfDisconnected_MouseHover(object sender, EventArgs e)
         {
             EpraModbus.Highlight(Module1.wk);
             GC.KeepAlive(this);
         }
 
-        private void numericUpDownDeviceMBTimeout_MouseLeave(object sender, EventArgs e)
+        private void numericUpDownDeviceMBAutoOffTimeIfDisconnected_MouseLeave(object sender, EventArgs e)
         {
             EpraModbus.UnHighlight();
             GC.KeepAlive(this);

@@ -54,7 +54,7 @@ public class MyFormTests : IDisposable
 	void Choose(string sComboBox, int iIndex)
 		{
 		Get<ComboBox>(sComboBox).SelectedIndex	= iIndex;
-		Handle(sComboBox == "cmbCommSpeed" ? "cmbCOMSpeed_DropDownClosed" : sComboBox + "_DropDownClosed");
+		Handle(sComboBox + "_DropDownClosed");
 		}
 
 	void ChoosePort(string sPort)
